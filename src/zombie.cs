@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class zombie : MonoBehaviour {
+
+    public Transform target;//僵尸攻击的目标点
+}
