@@ -174,7 +174,7 @@ public class JobTests
     {
         Open("game");
         name label = Find<name>();
-        TextMesh text = label.transform.Find("nameText").GetComponent<TextMesh>();
+        TextMesh text = label.transform.Find("nameText").gameObject.GetComponent<TextMesh>();
         Assert.Contains(text.color, label.colorList);
         Assert.Equal("Walker", text.text);
         Assert.Equal(new Vector3(2, 0, 5), label.transform.position);

@@ -12,7 +12,7 @@ namespace UnityEngine
         public static readonly List<GameObject> scene = new List<GameObject>();
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static string sceneName;
-        public static float time;
+        internal static float time;
         internal static KeyCode[] keys = { };
         internal static readonly List<(Object obj, float due)> dying = new List<(Object, float)>();
 
