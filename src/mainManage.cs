@@ -350,9 +350,9 @@ public class mainManage : MonoBehaviour {
     /// </summary>
     public void btnUpgradeLife()
     {//如果当前的价格大于升级生命属性所需要的价格
-        // The float cost is compared unrounded, but the floored value is what gets charged. With a
-        // factor of 1.5 and a cost of 30, the comparison needs 45 coins and 45 are charged.
-        if (coinCount >= pieceCountLife[zombieLifeLevel] * zombieXS[zombieNum])
+        // The floored cost is what is shown, compared and charged. With a factor of 1.25 and a cost
+        // of 10, the price shows 12, and 12 coins are needed and charged.
+        if (coinCount >= Mathf.FloorToInt(pieceCountLife[zombieLifeLevel] * zombieXS[zombieNum]))
         {//让硬币的数量减少
             coinCount -= Mathf.FloorToInt(pieceCountLife[zombieLifeLevel] * zombieXS[zombieNum]);
 
@@ -388,7 +388,7 @@ public class mainManage : MonoBehaviour {
     /// </summary>
     public void btnUpgradeAtk()
     {//如果当前的价格大于升级攻击属性所需要的价格
-        if (coinCount >= pieceCountAtk[zombieAtkLevel] * zombieXS[zombieNum])
+        if (coinCount >= Mathf.FloorToInt(pieceCountAtk[zombieAtkLevel] * zombieXS[zombieNum]))
         {//让当前数量的宝石减少
             coinCount -= Mathf.FloorToInt(pieceCountAtk[zombieAtkLevel] * zombieXS[zombieNum]);
 

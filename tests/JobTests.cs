@@ -69,18 +69,17 @@ public class JobTests
         Open("menu");
         mainManage shop = Find<mainManage>();
         Program.Run("btnNext");
-        Program.Run("btnUpgradeLife"); // 10 x 1.25 = 12.5 is more than 12 coins
-        Assert.True(shop.noMoneyUI.activeSelf);
-        Assert.Equal("12", shop.coinText.text);
-        Program.Run("Insert");
-        Program.Run("btnUpgradeLife");
-        Assert.Equal(1000, PlayerPrefs.GetInt("coin"));
+        Program.Run("btnUpgradeLife"); // 10 x 1.25 = 12.5, shown and charged as 12
+        Assert.Equal(0, PlayerPrefs.GetInt("coin"));
         Assert.Equal(1, PlayerPrefs.GetInt("zombieLifeLevel1"));
         Assert.Equal(0, PlayerPrefs.GetInt("zombieLifeLevel0"));
         Assert.Equal(0.1f, shop.lifeSlider.value);
         Assert.Equal("25", shop.pieceTextLife.text);
         Assert.True(shop.succesText.gameObject.activeSelf);
         Assert.Equal("Upgrade Success！", shop.succesText.text);
+        Program.Run("btnUpgradeLife");
+        Assert.True(shop.noMoneyUI.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("zombieLifeLevel1"));
     }
 
     [Fact]
