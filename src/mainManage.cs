@@ -59,7 +59,7 @@ public class mainManage : MonoBehaviour {
     public Text[] freeCoinText;//免费加宝石按钮上的文字
 
     /// <summary>
-    /// 方法（1）初始化所有升级需要的全部碎片表（固定的表示价格）
+    /// 方法：初始化所有升级需要的全部碎片表（固定的表示价格）
     /// </summary>
     void countCheck()
     {
